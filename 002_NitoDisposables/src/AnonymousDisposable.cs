@@ -9,6 +9,14 @@ namespace Nito.Disposables
     public sealed class AnonymousDisposable : SingleDisposable<Action>
     {
         /// <summary>
+        /// Creates a disposable that runs <paramref name="dispose"/> when disposed.
+        /// </summary>
+        public AnonymousDisposable(Action dispose)
+            : base(dispose)
+        {
+        }
+
+        /// <summary>
         /// Disposes this instance of type <see cref="AnonymousDisposable"/> by executing all callbacks provided to it.
         /// </summary>
         /// <param name="context">The callbacks to execute.</param>

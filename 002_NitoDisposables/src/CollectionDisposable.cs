@@ -10,6 +10,14 @@ namespace Nito.Disposables
     public sealed class CollectionDisposable : SingleDisposable<ImmutableQueue<IDisposable>>
     {
         /// <summary>
+        /// Creates a disposable that disposes <paramref name="disposables"/> when disposed.
+        /// </summary>
+        public CollectionDisposable(params IDisposable[] disposables)
+            : base(ImmutableQueue.Create(disposables))
+        {
+        }
+
+        /// <summary>
         /// Disposes this instance of type <see cref="CollectionDisposable"/> by disposing all children 
         /// that were added to it.
         /// </summary>

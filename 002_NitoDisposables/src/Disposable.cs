@@ -9,6 +9,14 @@ namespace Nito.Disposables
     public sealed class Disposable : SingleDisposable<Action>
     {
         /// <summary>
+        /// Creates a disposable that runs <paramref name="dispose"/> when disposed.
+        /// </summary>
+        public Disposable(Action dispose)
+            : base(dispose)
+        {
+        }
+
+        /// <summary>
         /// Disposes this instance of type <see cref="Disposable"/> by executing all callbacks registered.
         /// </summary>
         /// <param name="context">The callbacks to execute.</param>
