@@ -9,5 +9,22 @@ namespace Nito.Disposables
     /// </summary>
     public sealed class AnonymousAsyncDisposable : SingleAsyncDisposable<Func<ValueTask>>
     {
+        /// <summary>
+        /// Creates a disposable that runs <paramref name="dispose"/> when disposed.
+        /// </summary>
+        public AnonymousAsyncDisposable(Func<ValueTask> dispose)
+            : base(dispose)
+        {
+        }
+
+        /// <summary>
+        /// Disposes this instance of type <see cref="AnonymousAsyncDisposable"/> by awaiting each callback in turn, in the order added.
+        /// </summary>
+        protected override ValueTask DisposeAsync(Func<ValueTask> context) => new AsyncDisposable(context).DisposeAsync();
+
+        /// <summary>
+        /// Adds a callback to this instance.
+        /// </summary>
+        public void Add(Func<ValueTask> dispose) => this.TryAdd(dispose, (x, y) => x + y);
     }
 }
