@@ -13,6 +13,33 @@ namespace Nito.Disposables.Internals
     public sealed class ReferenceCountedDisposable<T> : SingleDisposable<IReferenceCounter>, IReferenceCountedDisposable<T>
         where T : class, IDisposable
     {
+        private readonly IReferenceCounter referenceCounter;
+
+        /// <summary>
+        /// Wraps <paramref name="instance"/>; this is its first reference.
+        /// </summary>
+        public ReferenceCountedDisposable(T instance)
+            : this(new ReferenceCounter(instance))
+        {
+        }
+
+        private ReferenceCountedDisposable(IReferenceCounter referenceCounter)
+            : base(referenceCounter)
+        {
+            this.referenceCounter = referenceCounter;
+        }
+
+        /// <inheritdoc />
+        public IReferenceCountedDisposable<T> AddReference()
+        {
+            Interlocked.Increment(ref this.referenceCounter.ReferenceCount);
+            return new ReferenceCountedDisposable<T>(this.referenceCounter);
+        }
+
+        private TInstance? GetUnderlyingInstanceOf<TInstance>()
+            where TInstance : class
+            => this.referenceCounter.Instance as TInstance;
+
         /// <summary>
         /// Disposes this instance of <see cref="ReferenceCountedDisposable{T}"/>. Once all references to the <see cref="ReferenceCountedDisposable{T}"/> instance 
         /// are disposed, the instance of <typeparamref name="T"/> wrapped gets disposed.
