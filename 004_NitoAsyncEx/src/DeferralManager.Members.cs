@@ -12,6 +12,9 @@ namespace Nito.AsyncEx
         private TaskCompletionSource? completion;
         private int count;
 
+        /// <summary>
+        /// Creates a manager with no deferrals outstanding.
+        /// </summary>
         public DeferralManager() => this.DeferralSource = new ManagedDeferralSource(this);
 
         /// <summary>
