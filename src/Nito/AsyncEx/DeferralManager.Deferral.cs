@@ -22,9 +22,7 @@ namespace Nito.AsyncEx
 
                 /// <inheritdoc />
                 [MethodImpl(MethodImplOptions.NoInlining)]
-#pragma warning disable CS8767 // Nullability of reference types in type of parameter doesn't match implicitly implemented member (possibly because of nullability attributes).
                 protected override void Dispose(DeferralManager context) => context.DecrementCount();
-#pragma warning restore CS8767 // Nullability of reference types in type of parameter doesn't match implicitly implemented member (possibly because of nullability attributes).
             }
         }
     }
