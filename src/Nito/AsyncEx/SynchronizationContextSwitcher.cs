@@ -1,6 +1,7 @@
 using Nito.Disposables;
 using Nito.Disposables.Internals;
 using System;
+using System.Runtime.CompilerServices;
 using System.Threading;
 
 namespace Nito.AsyncEx
@@ -19,7 +20,7 @@ namespace Nito.AsyncEx
         {
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void Dispose(object context)
         {
             // A null context, or any object that is not a SynchronizationContext, clears the
@@ -27,7 +28,7 @@ namespace Nito.AsyncEx
             SynchronizationContext.SetSynchronizationContext(context as SynchronizationContext);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void NoContext(Action action)
         {
             var prior = SynchronizationContext.Current;
@@ -45,7 +46,7 @@ namespace Nito.AsyncEx
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void ApplyContext(SynchronizationContext context, Action action)
         {
             var prior = SynchronizationContext.Current;
